@@ -34,7 +34,12 @@ namespace WindowsInstaller.src.window
         /// </summary>
         private void WindowSetup_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Application.Exit();
+            // Application.Exit closes this form itself; under Mono, calling it again from here
+            // recurses until the stack overflows.
+            if (e.CloseReason != CloseReason.ApplicationExitCall)
+            {
+                Application.Exit();
+            }
         }
 
         protected override void Dispose(bool disposing)
