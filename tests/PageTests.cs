@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using WindowsInstaller.src.installer;
+using WindowsInstaller.src.utils;
 using Xunit;
 using static WindowsInstaller.Tests.Wizard;
 
@@ -44,6 +45,41 @@ namespace WindowsInstaller.Tests
 
             click("buttonBack");
             Assert.Equal("1.8.9", find<ComboBox>("dropdownVersion").SelectedItem);
+        }
+
+        [Fact]
+        public void termsPageShowsTheServersTermsAndInstallWaitsForTheBox()
+        {
+            open();
+            find<ComboBox>("dropdownLauncher").SelectedIndex = (int) EnumLauncherType.MULTIMC;
+            click("buttonNext");
+            // The executable the addons page's file dialog would pick.
+            Main.installer.fileMultiMcExecutable = new File("MultiMC/MultiMC.exe");
+            click("buttonNext");
+
+            Assert.Contains("PeldeLor Terms of Service<br>", find<WebBrowser>("tos").DocumentText);
+            Button install = find<Button>("buttonInstall");
+            Assert.Equal("Install", install.Text);
+            Assert.False(install.Enabled);
+            find<CheckBox>("accept").Checked = true;
+            Assert.True(install.Enabled);
+            find<CheckBox>("accept").Checked = false;
+            Assert.False(install.Enabled);
+
+            click("buttonBack");
+            Assert.Equal("MultiMC executable", find<Label>("titleDirectory").Text);
+        }
+
+        [Fact]
+        public void extractGoesFromTheVersionPageToTheTermsAndBack()
+        {
+            open();
+            find<ComboBox>("dropdownLauncher").SelectedIndex = (int) EnumLauncherType.EXTRACT;
+            click("buttonNext");
+
+            Assert.Equal("Extract", find<Button>("buttonInstall").Text);
+            click("buttonBack");
+            Assert.Equal(EnumLauncherType.EXTRACT.getDisplayName(), find<ComboBox>("dropdownLauncher").SelectedItem);
         }
 
         private static string[] names(string panel)
