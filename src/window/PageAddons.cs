@@ -129,13 +129,15 @@ namespace WindowsInstaller.src.window
             {
                 if(Main.installer.launcherType == EnumLauncherType.MULTIMC)
                 {
-                    OpenFileDialog multimcDialog = new OpenFileDialog();
-                    multimcDialog.Title = "Select MultiMC executable";
-                    multimcDialog.Filter = "Executable (*.exe)|*.exe";
-                    if (multimcDialog.ShowDialog() == DialogResult.OK)
+                    using (OpenFileDialog multimcDialog = new OpenFileDialog())
                     {
-                        // One assignment updates both the shown text and the stored path.
-                        Main.installer.fileMultiMcExecutable = new File(this.inputGameDirectory.Text = multimcDialog.FileName);
+                        multimcDialog.Title = "Select MultiMC executable";
+                        multimcDialog.Filter = "Executable (*.exe)|*.exe";
+                        if (multimcDialog.ShowDialog() == DialogResult.OK)
+                        {
+                            // One assignment updates both the shown text and the stored path.
+                            Main.installer.fileMultiMcExecutable = new File(this.inputGameDirectory.Text = multimcDialog.FileName);
+                        }
                     }
                 }
                 else

@@ -47,12 +47,20 @@ namespace WindowsInstaller.src.window
                 DialogResult extractResult = extractDialog.ShowDialog();
                 if (extractResult == DialogResult.OK && extractDialog.FileName != "")
                 {
-                    WebClient userControl = new WebClient();
-                    // Blocks the UI thread until the download ends.
-                    userControl.DownloadFile(
-                      Main.installer.selectedVersion.url, extractDialog.FileName);
-                    MessageBox.Show("LabyMod sucessfully extracted!", "LabyMod Installer", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    Application.Exit();
+                    try
+                    {
+                        WebClient userControl = new WebClient();
+                        // Blocks the UI thread until the download ends.
+                        userControl.DownloadFile(
+                          Main.installer.selectedVersion.url, extractDialog.FileName);
+                        MessageBox.Show("LabyMod sucessfully extracted!", "LabyMod Installer", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        Application.Exit();
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed download or write is shown, and the page stays for another try.
+                        MessageBox.Show(ex.Message, "LabyMod Installer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
             } else {
                 // Hidden, not closed, because closing the setup window exits the application.

@@ -21,7 +21,7 @@ namespace WindowsInstaller.src.window.elements
             int margin = 5;
 
             int textWidth = TextRenderer.MeasureText(Text, Font).Width;
-            Pen pen       = new Pen(Color.Gray, 1);
+            Pen pen       = Pens.Gray;
             e.Graphics.DrawLine(pen, 0, lineY, Width / 2 - (textWidth / 2) - margin, lineY);
             e.Graphics.DrawLine(pen, Width / 2 + (textWidth / 2) + margin, lineY, Width, lineY);
         }
