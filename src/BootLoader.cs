@@ -12,9 +12,9 @@ namespace WindowsInstaller.src
         {
             // Registered before Main.init runs so libraries embedded as resources can be loaded
             // when normal probing cannot find them.
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, bargs) =>
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
             {
-                String dllName = new AssemblyName(bargs.Name).Name + ".dll";
+                String dllName = new AssemblyName(args.Name).Name + ".dll";
                 var assem = Assembly.GetExecutingAssembly();
                 var resourceName = assem.GetManifestResourceNames().FirstOrDefault(rn => rn.EndsWith(dllName));
                 // Null leaves the load failure to the runtime.

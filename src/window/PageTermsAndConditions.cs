@@ -49,9 +49,9 @@ namespace WindowsInstaller.src.window
                 {
                     try
                     {
-                        WebClient userControl = new WebClient();
+                        WebClient webClient = new WebClient();
                         // Blocks the UI thread until the download ends.
-                        userControl.DownloadFile(
+                        webClient.DownloadFile(
                           Main.installer.selectedVersion.url, extractDialog.FileName);
                         MessageBox.Show("LabyMod sucessfully extracted!", "LabyMod Installer", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         Application.Exit();

@@ -158,7 +158,7 @@ namespace WindowsInstaller.src.window
             update();
         }
 
-        private void launcherType_SelectedIndexChanged(object sender, EventArgs e)
+        private void dropdownLauncher_SelectedIndexChanged(object sender, EventArgs e)
         {
             Installer installer = Main.installer;
             installer.launcherType = (EnumLauncherType) dropdownLauncher.SelectedIndex;
@@ -256,7 +256,7 @@ namespace WindowsInstaller.src.window
             dropdownLauncher.Name                  = "dropdownLauncher";
             dropdownLauncher.Size                  = new Size(151, 36);
             dropdownLauncher.TabIndex              = 4;
-            dropdownLauncher.SelectedIndexChanged += launcherType_SelectedIndexChanged;
+            dropdownLauncher.SelectedIndexChanged += dropdownLauncher_SelectedIndexChanged;
 
             // labelVersion
             labelVersion.Location = new Point(10, 288);
