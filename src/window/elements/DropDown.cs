@@ -27,7 +27,6 @@ namespace WindowsInstaller.src.window.elements
             DropDownStyle = ComboBoxStyle.DropDownList;
             DrawMode      = DrawMode.OwnerDrawFixed;
             DropDownHeight = 120;
-            DropDownStyle  = ComboBoxStyle.DropDownList;
             BackColor      = System.Drawing.Color.White;
             Font           = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte) (0)));
             FormattingEnabled = true;
@@ -51,21 +50,20 @@ namespace WindowsInstaller.src.window.elements
             base.WndProc(ref m);
         }
 
-        protected override void OnDrawItem(DrawItemEventArgs element)
+        protected override void OnDrawItem(DrawItemEventArgs e)
         {
-            base.OnDrawItem(element);
+            base.OnDrawItem(e);
             // Index -1 comes with an empty list or no selection, so there is no item text to draw.
-            if (element.Index < 0) return;
+            if (e.Index < 0) return;
             // Only items without focus get a background. Text always uses ForeColor.
-            bool selected = ((element.State & DrawItemState.Focus) == DrawItemState.Focus);
-            object value = Items[element.Index];
-            System.Drawing.Color color = ForeColor;
+            bool selected = ((e.State & DrawItemState.Focus) == DrawItemState.Focus);
+            object value = Items[e.Index];
             if (!selected)
             {
-                element.DrawBackground();
+                e.DrawBackground();
             }
             string item = GetItemText(value);
-            TextRenderer.DrawText(element.Graphics, item, Font, element.Bounds, color, TextFormatFlags.VerticalCenter);
+            TextRenderer.DrawText(e.Graphics, item, Font, e.Bounds, ForeColor, TextFormatFlags.VerticalCenter);
         }
 
         /// <summary>
